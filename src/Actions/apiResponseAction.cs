@@ -43,7 +43,7 @@ namespace wsApi.Actions {
             return oResponse;
         }
 
-        public rootResponseModel<T> make<T>( int statusCode, string message = null, T response = null, bool registryLog = true ) where T : class, new() {
+        public rootResponseModel<T> make<T>( int statusCode, string message = null, T data = null, bool registryLog = true ) where T : class, new() {
 
             rootResponseModel<T> oResponse = new rootResponseModel<T>();
 
@@ -60,7 +60,7 @@ namespace wsApi.Actions {
                 ResponseTime=globalBenchMark.getElapsed(requestUid.ToString())
             };
 
-            oResponse.Response = response;
+            oResponse.Response = data;
 
             // The payload is logged as an expando together with the status, unlike the plain
             // overload, which logs only the code and message.

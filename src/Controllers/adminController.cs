@@ -49,7 +49,7 @@ namespace wsApi.Controllers
 		[HttpGet]
 		[JWTAuthorizeFilter]
 		[Route("room/{id:int?}")]
-		public async Task<rootResponseModel<caRoomResponseModel_RECON_DAL>> RoomsGetSingle(int? id)
+		public async Task<rootResponseModel<caRoomResponseModel_RECON_DAL>> RoomsGetSingle(int? id = null)
 		{
 			// The route marks id as optional, so "api/admin/room" with no id still reaches this
 			// action with id null. This check is what turns that request into an error.
@@ -144,7 +144,7 @@ namespace wsApi.Controllers
 		[HttpGet]
 		[JWTAuthorizeFilter]
 		[Route("freedom/{id:int?}")]
-		public async Task<rootResponseModel<caFreedomResponseModel_RECON_DAL>> FreedomsGetSingle(int? id)
+		public async Task<rootResponseModel<caFreedomResponseModel_RECON_DAL>> FreedomsGetSingle(int? id = null)
 		{
 			// The id is optional in the route, so a request without one is rejected here.
 			if(!id.HasValue)
@@ -226,7 +226,7 @@ namespace wsApi.Controllers
 		[HttpGet]
 		[JWTAuthorizeFilter]
 		[Route("court/{id:int?}")]
-		public async Task<rootResponseModel<caCourtResponseModel_RECON_DAL>> CourtsGetSingle(int? id)
+		public async Task<rootResponseModel<caCourtResponseModel_RECON_DAL>> CourtsGetSingle(int? id = null)
 		{
 			// A request without an id reaches this action because the id segment is optional, so
 			// it is rejected here.
@@ -308,7 +308,7 @@ namespace wsApi.Controllers
 		[HttpGet]
 		[JWTAuthorizeFilter]
 		[Route("rol/{id:int?}")]
-		public async Task<rootResponseModel<caRolResponseModel_RECON_DAL>> RolesGetSingle(int? id)
+		public async Task<rootResponseModel<caRolResponseModel_RECON_DAL>> RolesGetSingle(int? id = null)
 		{
 			// A missing id is rejected here, because the route accepts rol/ without one.
 			if(!id.HasValue)
@@ -342,7 +342,7 @@ namespace wsApi.Controllers
 		[HttpGet]
 		[JWTAuthorizeFilter]
 		[Route("crime/{id:int?}")]
-		public async Task<rootResponseModel<caCrimeResponseModel_RECON_DAL>> CrimesGetSingle(int? id)
+		public async Task<rootResponseModel<caCrimeResponseModel_RECON_DAL>> CrimesGetSingle(int? id = null)
 		{
 			// A missing id is rejected here, because the route accepts crime/ without one.
 			if(!id.HasValue)
@@ -423,7 +423,7 @@ namespace wsApi.Controllers
 		[HttpGet]
 		[JWTAuthorizeFilter]
 		[Route("user/{id:int?}")]
-		public async Task<rootResponseModel<caUserResponseModel_RECON_DAL>> UsersGetSingle(int? id)
+		public async Task<rootResponseModel<caUserResponseModel_RECON_DAL>> UsersGetSingle(int? id = null)
 		{
 			// A missing id is rejected here, because the route accepts user/ without one.
 			if(!id.HasValue)
@@ -504,7 +504,7 @@ namespace wsApi.Controllers
 		[HttpGet]
 		[JWTAuthorizeFilter]
 		[Route("person/{id:int?}")]
-		public async Task<rootResponseModel<caPersonResponseModel_RECON_DAL>> PersonsGetSingle(int? id)
+		public async Task<rootResponseModel<caPersonResponseModel_RECON_DAL>> PersonsGetSingle(int? id = null)
 		{
 			// A missing id is rejected here, because the route accepts person/ without one.
 			if(!id.HasValue)

@@ -6,7 +6,6 @@ using System.Net.Http;
 using System.Web.Http;
 using System.Web.Http.Description;
 
-using wsApi.Models.authToken;
 using wsApi.Models.apiResponse;
 using wsApi.Libs;
 using wsApi.Actions;
@@ -31,10 +30,10 @@ namespace wsApi.Controllers {
             }
 
             dynamic infoToken = AuthToken.GetTokenInfo(token);
-            // GetTokenInfo reports an invalid token through status 0. The token must pass this
-            // check before its claims are read below.
-            if (infoToken.status == 0) {// si no es valido el token lanzar una excepción
-                throw new Exception(infoToken.message);
+            // GetTokenInfo reports an invalid token through isValid 0 and its reason. The token must
+            // pass this check before its claims are read below.
+            if (infoToken.isValid == 0) {// si no es valido el token lanzar una excepción
+                throw new Exception(infoToken.reason);
             }
 
             // comprobar que el token sea de sesión = true

@@ -61,8 +61,8 @@ namespace wsApi.Controllers {
 
                 var result = AuthToken.GetTokenInfo(token);
                 
-                // The result is returned as-is, even when the token is invalid. The status and
-                // message fields inside report that case.
+                // The result is returned as-is, even when the token is invalid. The isValid and
+                // reason fields inside report that case.
                 responseAction = new apiResponseAction().make<ExpandoObject>(200, null, data: result);
             }
             catch (Exception) {

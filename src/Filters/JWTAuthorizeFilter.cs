@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Linq;
 using System.Net;
+using System.Net.Http;
 using System.Security.Claims;
 using System.Security.Principal;
 using System.Text;
@@ -92,15 +93,14 @@ namespace wsApi.Filters
             // without checking them.
             if (!IsValidRequestToken(token))
             {
-                // Status and reason were already set by IsValidRequestToken.
-                HandleUnauthorizedRequest(actionContext);
+                // Status and reason were already set by IsValidRequestToken; the base class then
+                // answers through HandleUnauthorizedRequest.
                 return false;
             }
             else if (!IsValidRole(token))
             {
                 _reason = "Permisos insuficientes";
                 statusCode = HttpStatusCode.Forbidden;
-                HandleUnauthorizedRequest(actionContext);
                 return false;
             }
             // Roles are cleared for the base check because they were already checked against the
@@ -118,6 +118,12 @@ namespace wsApi.Filters
                 // throws.
                 Roles = roles;
             }
+        }
+
+        // The refusal carries the status and reason set by the check that failed, in the service's envelope.
+        protected override void HandleUnauthorizedRequest(HttpActionContext actionContext)
+        {
+            actionContext.Response = actionContext.Request.CreateResponse(statusCode, new apiResponseAction().make((int)statusCode, _reason));
         }
 
         //Verifica el token
