@@ -9,6 +9,9 @@ using System.Text.Json.Nodes;
 using System.Threading.Tasks;
 using System.Xml.Linq;
 
+// One request at a time: the tests share one service and one database.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace wsApi.Tests
 {
     /// <summary>The started service, its Web.config settings and the seed user.</summary>
