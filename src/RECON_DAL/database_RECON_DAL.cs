@@ -26,16 +26,19 @@ namespace RECON_DAL
                         command.Parameters.AddWithValue(property.Name, property.GetValue(parameters) ?? DBNull.Value);
 
                 using (var reader = command.ExecuteReader())
+                {
+                    // The property of each column, looked up once for the whole result.
+                    var properties = Enumerable.Range(0, reader.FieldCount)
+                        .Select(i => typeof(T).GetProperty(reader.GetName(i), BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase))
+                        .ToArray();
                     while (reader.Read())
                     {
                         var row = new T();
-                        for (int i = 0; i < reader.FieldCount; i++)
-                        {
-                            var property = typeof(T).GetProperty(reader.GetName(i), BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
-                            if (property != null && !reader.IsDBNull(i)) property.SetValue(row, reader.GetValue(i));
-                        }
+                        for (int i = 0; i < properties.Length; i++)
+                            if (properties[i] != null && !reader.IsDBNull(i)) properties[i].SetValue(row, reader.GetValue(i));
                         rows.Add(row);
                     }
+                }
             }
             return rows;
         }
