@@ -47,6 +47,8 @@ namespace wsApi
             BenchMark benchMark = new BenchMark();
             benchMark.init(Session["requestUid"].ToString());
             Session["benchMark"] = benchMark;
+            // The session outlives the request; a token stored by an earlier request is not this one's.
+            Session.Remove("bearerToken");
         }
         protected void Application_Error(object sender, EventArgs e)
         {
@@ -55,11 +57,12 @@ namespace wsApi
 
             if (exception == null) exception = new Exception("Error no controlado");
 
-            // Anything that is not an HttpException is answered with 406.
+            // An HttpException keeps its own code, an AuthenticationException is answered with 401
+            // and anything else with 406.
             int httpCode = 406;
             if (exception is HttpException || exception is System.Security.Authentication.AuthenticationException)
             {
-                httpCode = (exception as HttpException).GetHttpCode();
+                httpCode = exception is HttpException ? (exception as HttpException).GetHttpCode() : (int)HttpStatusCode.Unauthorized;
             }
             HttpStatusCode httpState;
             Enum.TryParse(httpCode.ToString(), true, out httpState);
@@ -72,7 +75,9 @@ namespace wsApi
 
             // Crear respuesta y agregarla al cuerpo de la respuesta
             Response.AppendHeader("Content-Type", "application/json");
-            Response.StatusDescription = exception.Message;
+            // A status description holds one line of at most 512 characters.
+            var description = exception.Message.Split('\r', '\n')[0];
+            Response.StatusDescription = description.Length > 512 ? description.Substring(0, 512) : description;
             Response.Write(
                 JsonConvert.SerializeObject(
                     new apiResponseAction().make(0, exception.Message, false)

@@ -30,7 +30,10 @@ namespace wsApi.Filters
         /// If the method has custom attributes, they will get OnAuthentication method. If there is no token, the response is unauthorized
         /// </summary>
         /// 
-        String _reason = "";
+        // One instance of the filter serves every request to its action, so the reason and status of
+        // a refusal are kept per thread: a request runs its whole check on one thread.
+        [ThreadStatic]
+        static String _reason;
 
         /// <summary>
         /// Bypass skips the token and role checks, but OnAuthorization still answers 401 when the
@@ -53,7 +56,8 @@ namespace wsApi.Filters
                 return false;
         }
 
-        private HttpStatusCode statusCode;
+        [ThreadStatic]
+        private static HttpStatusCode statusCode;
 
         public override void OnAuthorization(HttpActionContext actionContext)
         {
@@ -103,21 +107,11 @@ namespace wsApi.Filters
                 statusCode = HttpStatusCode.Forbidden;
                 return false;
             }
-            // Roles are cleared for the base check because they were already checked against the
-            // database; the base check then only needs the authenticated principal set in
-            // IsValidRequestToken.
-            var roles = Roles;
-            Roles = string.Empty; // Validado por el rol del usuario
-            try
-            {
-                return base.IsAuthorized(actionContext);
-            }
-            finally
-            {
-                // Restored in finally so the configured roles survive even if the base check
-                // throws.
-                Roles = roles;
-            }
+            // Roles were already checked against the database (validado por el rol del usuario), so
+            // only the authenticated principal set in IsValidRequestToken is checked here. Roles is
+            // not cleared for a base check, because concurrent requests share this instance.
+            var principal = actionContext.ControllerContext.RequestContext.Principal;
+            return principal != null && principal.Identity != null && principal.Identity.IsAuthenticated;
         }
 
         // The refusal carries the status and reason set by the check that failed, in the service's envelope.

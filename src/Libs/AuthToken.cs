@@ -135,7 +135,7 @@ namespace wsApi.Libs
                 isValid = isValid,
                 reason = reason,
                 bearerToken = token,
-                isSessionToken = jwtToken != null ? jwtToken.Claims.FirstOrDefault(claim => claim.Type == "role").Value : null,
+                isSessionToken = jwtToken != null ? jwtToken.Claims.FirstOrDefault(claim => claim.Type == "role")?.Value : null,
                 expireToken = string.Format("{0} minutes", ConfigurationManager.AppSettings["JWT_EXPIRE_MINUTES"]),
                 expireRefreshTime = (int.Parse(ConfigurationManager.AppSettings["JWT_EXPIRE_MINUTES"]) * 60 * 1000),
                 validFromTimeStamp = jwtToken != null ? jwtToken.ValidFrom.ToString() : null,

@@ -31,10 +31,16 @@ namespace wsApi.Libs
             // token idUser stays null.
             if (!string.IsNullOrEmpty(bearerToken))
             {
-                var jwtHandler = new JwtSecurityTokenHandler();
-                var jwtToken = jwtHandler.ReadToken(bearerToken) as JwtSecurityToken;
+                // The header is stored before it is validated; a value that is not one of our tokens
+                // leaves idUser null and is still logged.
+                try
+                {
+                    var jwtHandler = new JwtSecurityTokenHandler();
+                    var jwtToken = jwtHandler.ReadToken(bearerToken) as JwtSecurityToken;
 
-                idUser = int.Parse(jwtToken.Claims.First(claim => claim.Type == "http://schemas.xmlsoap.org/ws/2005/05/identity/claims/sid").Value);
+                    idUser = int.Parse(jwtToken.Claims.First(claim => claim.Type == "http://schemas.xmlsoap.org/ws/2005/05/identity/claims/sid").Value);
+                }
+                catch (Exception ex) { }
             }
 
             var parametersPOST = string.Empty;

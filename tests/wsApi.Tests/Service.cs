@@ -19,6 +19,9 @@ namespace wsApi.Tests
     {
         public static readonly HttpClient Http = new HttpClient { BaseAddress = new Uri(Environment.GetEnvironmentVariable("WSAPI_URL") ?? "http://127.0.0.1:8080/") };
 
+        /// <summary>A client without cookies, so each request has its own session and up to 12 run side by side.</summary>
+        public static readonly HttpClient Sessionless = new HttpClient(new SocketsHttpHandler { UseCookies = false, MaxConnectionsPerServer = 16 }) { BaseAddress = Http.BaseAddress };
+
         static readonly XDocument webConfig = XDocument.Load(Path.Combine(RepoRoot(), "src", "Web.config"));
 
         static string RepoRoot()
@@ -34,13 +37,13 @@ namespace wsApi.Tests
         public static string ConnectionString =>
             webConfig.Descendants("add").First(e => (string)e.Attribute("name") == "RECON").Attribute("connectionString").Value;
 
-        public static async Task<(HttpStatusCode status, JsonNode body)> Send(HttpMethod method, string path, string token = null, object json = null, HttpContent content = null)
+        public static async Task<(HttpStatusCode status, JsonNode body)> Send(HttpMethod method, string path, string token = null, object json = null, HttpContent content = null, HttpClient client = null)
         {
             var request = new HttpRequestMessage(method, path);
             if (token != null) request.Headers.Add("Authorization", "Bearer " + token);
             if (json != null) request.Content = new StringContent(System.Text.Json.JsonSerializer.Serialize(json), Encoding.UTF8, "application/json");
             if (content != null) request.Content = content;
-            var response = await Http.SendAsync(request);
+            var response = await (client ?? Http).SendAsync(request);
             var text = await response.Content.ReadAsStringAsync();
             return (response.StatusCode, text.Length > 0 ? JsonNode.Parse(text) : null);
         }

@@ -57,6 +57,11 @@ namespace wsApi.Tests
             Assert.Equal(0, (int)malformed["isValid"]);
             Assert.Equal("Estructura de token inválida", (string)malformed["reason"]);
 
+            // A token from elsewhere, with none of this service's claims: {"alg":"HS256"}.{"sub":"x"}.sig
+            var foreign = (await Get("api/utils/token/info/eyJhbGciOiJIUzI1NiJ9.eyJzdWIiOiJ4In0.c2ln")).body["Response"];
+            Assert.Equal(0, (int)foreign["isValid"]);
+            Assert.Null((string)foreign["isSessionToken"]);
+
             var expired = (await Get("api/utils/token/info/" + ExpiredToken())).body["Response"];
             Assert.Equal(0, (int)expired["isValid"]);
             Assert.Equal("Token expirado", (string)expired["reason"]);
