@@ -83,9 +83,11 @@ namespace wsApi.Tests
             // admin passes (its empty room then fails validation), and so is a request without a token.
             var answers = await Task.WhenAll(Enumerable.Range(0, 800).Select(i => Send(HttpMethod.Post, "api/admin/room",
                 i % 4 == 0 ? reader : i % 4 == 3 ? null : admin, new { name = i % 4 == 0 ? "Sala" : null }, client: Sessionless)));
-            answers = answers.Append(await Send(HttpMethod.Post, "api/admin/room", reader, new { name = "Sala" })).ToArray();
             for (int i = 0; i < answers.Length; i += 4) Assert.Equal((HttpStatusCode.Forbidden, "Permisos insuficientes"), (answers[i].status, Message(answers[i].body)));
             for (int i = 3; i < answers.Length; i += 4) Assert.Equal((HttpStatusCode.Unauthorized, "Acceso no autorizado"), (answers[i].status, Message(answers[i].body)));
+            // The action's roles are still in force once the burst is over.
+            (status, body) = await Send(HttpMethod.Post, "api/admin/room", reader, new { name = "Sala" });
+            Assert.Equal((HttpStatusCode.Forbidden, "Permisos insuficientes"), (status, Message(body)));
         }
     }
 }

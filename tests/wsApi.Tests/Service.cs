@@ -19,7 +19,7 @@ namespace wsApi.Tests
     {
         public static readonly HttpClient Http = new HttpClient { BaseAddress = new Uri(Environment.GetEnvironmentVariable("WSAPI_URL") ?? "http://127.0.0.1:8080/") };
 
-        /// <summary>A client without cookies, so each request has its own session and up to 12 run side by side.</summary>
+        /// <summary>A client without cookies, so each request has its own session and up to 16 run side by side.</summary>
         public static readonly HttpClient Sessionless = new HttpClient(new SocketsHttpHandler { UseCookies = false, MaxConnectionsPerServer = 16 }) { BaseAddress = Http.BaseAddress };
 
         static readonly XDocument webConfig = XDocument.Load(Path.Combine(RepoRoot(), "src", "Web.config"));
